@@ -21,8 +21,7 @@ namespace JalveVex
 
         public static void InstallNewInstance()
         {
-            ActiveAngle tool = new ActiveAngle();
-            tool.InstallTool();
+            new ActiveAngle().InstallTool();
         }
 
         protected override void OnPostInstall()
